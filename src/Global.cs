@@ -428,7 +428,7 @@ public static class Global
 
     public static void Save()
     {
-        FileStream FileStream = new FileStream(Application.persistentDataPath + "/save.txt", FileMode.OpenOrCreate);
+        FileStream FileStream = new FileStream(Application.persistentDataPath + "/save.txt", FileMode.Create);
         StreamWriter StreamWriter = new StreamWriter(FileStream);
 
         // Line order does not matter, since Load matches keys by prefix.
