@@ -153,7 +153,7 @@ namespace UnityEngine
 
         static float Wrap(float Degrees)
         {
-            return (Degrees % 360 + 360) % 360;
+            return Degrees - 360 * MathF.Floor(Degrees / 360);
         }
     }
 
