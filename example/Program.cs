@@ -21,6 +21,8 @@ Global.UpdateTargetFrameRate();
 Console.WriteLine("Colours: " + string.Join(" ", Global.Colors));
 
 Global.MainMenu = true;
+// Frames come at 60 a second.
+Time.deltaTime = 1 / 60f;
 for (int Frame = 0; Frame < 4; Frame++)
 {
     // The finger rests on the first frame, then drags up and right.

@@ -11,9 +11,9 @@ public class Rotate : MonoBehaviour
 
     private void Update()
     {
-        // Rotates about the local Y axis by Speed times the fixed timestep, in degrees, once per
-        // rendered frame.
-        transform.Rotate(new Vector3(0, 1, 0), Speed * Time.fixedDeltaTime);
+        // Rotates about the local Y axis by Speed degrees a second, scaled by the frame's time, so
+        // the spin is the same at any frame rate.
+        transform.Rotate(new Vector3(0, 1, 0), Speed * Time.deltaTime);
     }
     #endregion
 }

@@ -247,7 +247,8 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float fixedDeltaTime = 0.02f;
+        // Seconds since the last frame; the host sets it before each frame's Update.
+        public static float deltaTime;
     }
 
     public static class Debug

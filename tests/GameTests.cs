@@ -272,12 +272,13 @@ public class GameTests
 
     #region Scripts
     [Fact]
-    public void RotateTurnsAboutYBySpeedTimesTheFixedTimestep()
+    public void RotateTurnsAboutYBySpeedTimesTheFrameTime()
     {
         GameObject Coin = new GameObject("Coin");
         Coin.AddComponent<Rotate>().Speed = 90;
+        Time.deltaTime = 0.5f;
         Coin.SendMessage("Update");
-        Assert.Equal(1.8f, Coin.transform.eulerAngles.y, 4);
+        Assert.Equal(45f, Coin.transform.eulerAngles.y, 4);
         Assert.Equal(0, Coin.transform.eulerAngles.x + Coin.transform.eulerAngles.z);
     }
 
