@@ -71,12 +71,12 @@ public static class Global
 
     public static string LongToString(long Num)
     {
-        long DevideBy;
+        long DivideBy;
         // Keeps the three leading digits and zeroes the rest. Example: 1234567 has Log10 6.09,
         // minus 2 gives 4, so it divides by 10000 and gives 1230000, shown as "1.23M". For 0,
         // Log10 is negative infinity and the divisor stays 1.
-        DevideBy = (long)Math.Pow(10, (int)Math.Max(0, Math.Log10(Num) - 2));
-        Num = (long)(Num / DevideBy) * DevideBy;
+        DivideBy = (long)Math.Pow(10, (int)Math.Max(0, Math.Log10(Num) - 2));
+        Num = Num / DivideBy * DivideBy;
         if (Num >= 1000000000)
         {
             double Result = Num / 1000000000d;
